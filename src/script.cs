@@ -143,9 +143,9 @@ namespace Laser
                     if (hit.transform.GetComponent<FireTag>())
                     {
                         hit.transform.GetComponent<FireTag>().Ignite();
-                        hit.transform.GetComponent<FireTag>().bombCode.Explodey();
-                        hit.transform.GetComponent<FireTag>().grenadeCode.Explode();
-                        hit.transform.GetComponent<FireTag>().glowCode.Glow();
+                        hit.transform.GetComponent<FireTag>().bombCode?.Explodey();
+                        hit.transform.GetComponent<FireTag>().grenadeCode?.Explode();
+                        hit.transform.GetComponent<FireTag>().glowCode?.Glow();
                     }
 
                     if (hit.transform.GetComponent<BreakOnForceNoSpawn>())
@@ -161,9 +161,9 @@ namespace Laser
                     if (hit.transform.GetComponentInChildren<FireTag>())
                     {
                         hit.transform.GetComponentInChildren<FireTag>().Ignite();
-                        hit.transform.GetComponentInChildren<FireTag>().bombCode.Explodey();
-                        hit.transform.GetComponentInChildren<FireTag>().grenadeCode.Explode();
-                        hit.transform.GetComponentInChildren<FireTag>().glowCode.Glow();
+                        hit.transform.GetComponentInChildren<FireTag>().bombCode?.Explodey();
+                        hit.transform.GetComponentInChildren<FireTag>().grenadeCode?.Explode();
+                        hit.transform.GetComponentInChildren<FireTag>().glowCode?.Glow();
                     }
                 }
             }

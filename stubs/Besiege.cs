@@ -6,9 +6,9 @@ public static class AddPiece { public static bool isSimulating; }
 public class FireTag : MonoBehaviour
 {
     public bool burning;
-    public BombCode bombCode = new();
-    public GrenadeCode grenadeCode = new();
-    public GlowCode glowCode = new();
+    public BombCode bombCode;
+    public GrenadeCode grenadeCode;
+    public GlowCode glowCode;
     public void Ignite() { burning = true; }
 }
 

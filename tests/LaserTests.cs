@@ -24,8 +24,6 @@ public class LaserTests
         return Beam.positions.Length;
     }
 
-    static bool SetOff(FireTag fire) => fire.burning && fire.bombCode.exploded && fire.grenadeCode.exploded && fire.glowCode.glowing;
-
     [Fact]
     public void LoadingRegistersTheLaserEmitter()
     {
@@ -74,12 +72,13 @@ public class LaserTests
         target.transform.position = new Vector3(0, 0, 10);
         target.AddComponent<Collider>();
         var part = new GameObject().AddComponent<FireTag>();
+        (part.bombCode, part.grenadeCode, part.glowCode) = (new(), new(), new());
         part.transform.parent = target.transform;
         Frame("u");
-        var fire = target.AddComponent<FireTag>();
+        var fire = target.AddComponent<FireTag>(); // plain flammable block, no bomb code
         var wall = target.AddComponent<CastleWallBreak>();
         var brick = target.AddComponent<BreakOnForceNoSpawn>();
         Frame();
-        Assert.True(SetOff(part) && SetOff(fire) && wall.broken && brick.broken);
+        Assert.True(part.burning && part.bombCode.exploded && part.grenadeCode.exploded && part.glowCode.glowing && fire.burning && wall.broken && brick.broken);
     }
 }

@@ -24,11 +24,11 @@ namespace Laser
 
                 VisualOffset visoffset = new VisualOffset(Vector3.zero, Vector3.zero, Vector3.zero);
 
-                Icon icon = new Icon(1f, new Vector3(-0.1f, -0.1f, 0f), new Vector3(0f, 0f, 0f));
+                Icon icon = new Icon(1f, new Vector3(-0.1f, -0.1f, 0f), Vector3.zero);
 
                 List<ColliderComposite> CCList = new List<ColliderComposite>()
                 {
-                    new ColliderComposite(new Vector3(0.5f, 0.5f, 1.5f), new Vector3(0f, 0f, 0.7f), new Vector3(0f, 0f, 0f))
+                    new ColliderComposite(new Vector3(0.5f, 0.5f, 1.5f), new Vector3(0f, 0f, 0.7f), Vector3.zero)
                 };
 
                 BlockProperties BP = new BlockProperties()

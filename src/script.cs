@@ -37,7 +37,7 @@ namespace Laser
 
                 List<NeededResource> NRs = new List<NeededResource>();
 
-                Type[] Assemblies = new[] { typeof(LaserMod) };
+                Type[] Behaviours = new[] { typeof(LaserMod) };
 
                 //Add Block
                 BlockLoader.AddModBlock(
@@ -59,7 +59,7 @@ namespace Laser
 
                                         visoffset,
 
-                                        Assemblies);
+                                        Behaviours);
             }
         }
 

@@ -136,9 +136,9 @@ namespace Laser
                 Line.GetComponent<LineRenderer>().SetPosition(1, transform.position + transform.forward * 500);
 
                 //linear raycast
-                var x = new Ray(transform.position, transform.forward);
+                var ray = new Ray(transform.position, transform.forward);
                 RaycastHit hit;
-                if (Physics.Raycast(x, out hit, Mathf.Infinity))
+                if (Physics.Raycast(ray, out hit, Mathf.Infinity))
                 {
                     if (hit.transform.GetComponent<FireTag>())
                     {
